@@ -38,10 +38,10 @@ public static class LevelScene {
 
 		Add<Player>("Player", PLAYER, Vector2.zero).gameObject.AddComponent<BoxCollider2D>().size = new Vector2(0.5f, 0.5f);
 
-		AddWall(new Vector2(0, 5.5f), new Vector2(18, 1));
-		AddWall(new Vector2(0, -5.5f), new Vector2(18, 1));
-		AddWall(new Vector2(-8.5f, 0), new Vector2(1, 12));
-		AddWall(new Vector2(8.5f, 0), new Vector2(1, 12));
+		AddWall(new Vector2(0, 6.5f), new Vector2(18, 1));
+		AddWall(new Vector2(0, -6.5f), new Vector2(18, 1));
+		AddWall(new Vector2(-8.5f, 0), new Vector2(1, 14));
+		AddWall(new Vector2(8.5f, 0), new Vector2(1, 14));
 
 		EnemyBullet plus 	= MakeBullet("Bullet +", true);
 		EnemyBullet minus 	= MakeBullet("Bullet -", false);

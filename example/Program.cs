@@ -28,9 +28,10 @@ public static class Program {
 
 			if(bar != LevelManager.phrase * 4 + LevelManager.measure) {
 				bar = LevelManager.phrase * 4 + LevelManager.measure;
+				EnemyBullet[] bullets = Object.FindObjectsOfType<EnemyBullet>();
 				Console.WriteLine($"phrase {LevelManager.phrase,2} measure {LevelManager.measure}  chord {ChordManager.currentChord.name}  "
 					+ $"bass {Object.FindObjectsOfType<EnemyBass>().Length} keyboard {Object.FindObjectsOfType<EnemyKB>().Length} guitar {Object.FindObjectsOfType<EnemyGuitar>().Length}  "
-					+ $"bullets {Object.FindObjectsOfType<EnemyBullet>().Length}");
+					+ $"bullets {bullets.Length} (superposed {bullets.Count(b => b.gameObject.layer == 12)})");
 			}
 		}
 
