@@ -66,8 +66,8 @@ public static class LevelScene {
 		spawner.bassPrefab 		= bass;
 		spawner.kbPrefab 		= kb;
 		spawner.egPrefab 		= guitar;
-		// seen from the player, each point lies between the bass's ring lines at every difficulty
 		spawner.spawnFX 		= new GameObject("Spawn FX").transform;
+		// seen from the player, each point lies between the bass's ring lines at every difficulty
 		spawner.spawnPoints 	= new[] { new Vector2(-2.6f, 3.1f), new Vector2(2.6f, 3.1f), new Vector2(-3.9f, 0.7f), new Vector2(3.9f, 0.7f), new Vector2(-1.4f, -3.8f), new Vector2(1.4f, -3.8f) }
 			.Select((point, i) => Add<Transform>("Spawn Point " + i, 0, point)).ToArray();
 
