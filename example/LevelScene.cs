@@ -6,7 +6,7 @@ using UnityEngine;
 // What Unity's scene, prefabs and project settings hold for the level: built anew on the engine's stand-in.
 public static class LevelScene {
 
-	private const int ENEMY = 8, PLAYER = 9, BULLET = 10, WALL = 11, SUPERPOSED = 12;
+	public const int ENEMY = 8, PLAYER = 9, BULLET = 10, WALL = 11, SUPERPOSED = 12;
 
 	private static List<GameObject> scene;
 

@@ -31,7 +31,7 @@ public static class Program {
 				EnemyBullet[] bullets = Object.FindObjectsOfType<EnemyBullet>();
 				Console.WriteLine($"phrase {LevelManager.phrase,2} measure {LevelManager.measure}  chord {ChordManager.currentChord.name}  "
 					+ $"bass {Object.FindObjectsOfType<EnemyBass>().Length} keyboard {Object.FindObjectsOfType<EnemyKB>().Length} guitar {Object.FindObjectsOfType<EnemyGuitar>().Length}  "
-					+ $"bullets {bullets.Length} (superposed {bullets.Count(b => b.gameObject.layer == 12)})");
+					+ $"bullets {bullets.Length} (superposed {bullets.Count(b => b.gameObject.layer == LevelScene.SUPERPOSED)})");
 			}
 		}
 

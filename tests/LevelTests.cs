@@ -147,7 +147,7 @@ public class LevelTests {
 		// from 4, a step at most each beat: the outline's blue is 1 at 4, 0.75 at 3 and 5
 		spawner = LevelScene.Build(LevelManager.Difficulty.Hard);
 		Steps(1);
-		for(int point = 0; point < 6; point++) {
+		for(int point = 0; point < spawner.spawnPoints.Length; point++) {
 			spawner.SpawnEnemy(spawner.kbPrefab, point);
 		}
 		Steps(25);
@@ -218,7 +218,7 @@ public class LevelTests {
 
 		EnemyBullet[] left = Object.FindObjectsOfType<EnemyBullet>();
 		Assert.Equal(3, left.Length);
-		Assert.All(left, b => Assert.True(b.gameObject.layer == 12 && b.transform.position.y > 1));
+		Assert.All(left, b => Assert.True(b.gameObject.layer == LevelScene.SUPERPOSED && b.transform.position.y > 1));
 	}
 
 	[Fact]
